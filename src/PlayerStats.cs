@@ -1,0 +1,60 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+public class PlayerStats : MonoBehaviour {
+	public float curHealth, armorStrength;
+	public int coins;
+	public Image hpImage;
+	public Text hpText, coinText, gameOverText;
+	public GameObject damageThing;
+
+	void Update (){
+		if( Input.GetKey(KeyCode.U ) ){
+			AdjustCoin(1);
+			AdjustHealth(-1);
+		}
+	}
+
+	public void AdjustHealth (float adj){
+		// Armor reduces the amount subtracted. Example: adj 10 with armor 3 lowers health by 7.
+		curHealth -= adj - armorStrength;
+		// Health is capped at 100.
+		if( curHealth > 100){
+			curHealth = 100;
+		} else if( curHealth <= 0 ){
+			// Game over pauses the game with the pause menu, then destroys the controller and the
+			// player.
+			GameObject.FindGameObjectWithTag("GameController").GetComponent<GameController>().
+				Pause(GetComponent<PlayerMovement>().pauseMenu);
+			gameOverText.text = "GAMEOVER";
+			Destroy(GameObject.FindGameObjectWithTag("GameController"));
+			Destroy(gameObject);
+		}
+		// Example: 75 health gives a fill of 0.75.
+		float maxHp = curHealth;
+		maxHp /= 100;
+		hpImage.fillAmount = maxHp;
+		hpText.text = curHealth.ToString("F1") + "/100";
+
+		ShowNumbers(adj - armorStrength, "F1", new Color(200, 0, 0), string.Empty );
+	}
+
+	public void AdjustCoin (int adj){
+		coins += adj;
+		coinText.text = coins.ToString();
+
+
+
+		ShowNumbers(adj, "F0", Color.yellow, "+");
+	}
+
+	void ShowNumbers (float number, string constraints, Color textColor, string extraText){
+		GameObject dmg = Instantiate( damageThing, new Vector2(0,10000), damageThing.transform.rotation ) as GameObject;
+		dmg.transform.SetParent(GameObject.Find("Canvas").transform);
+		dmg.GetComponent<Text>().text = extraText + number.ToString(constraints);
+		dmg.GetComponent<Text>().color = textColor;
+		dmg.GetComponent<ShowDamage>().hurtObj = transform;
+		// An offset of 50 places the number above the player. Enemy numbers use -25.
+		dmg.GetComponent<ShowDamage>().offset = 50;
+	}
+}
