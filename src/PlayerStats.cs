@@ -16,8 +16,10 @@ public class PlayerStats : MonoBehaviour {
 	}
 
 	public void AdjustHealth (float adj){
-		// Armor reduces the amount subtracted. Example: adj 10 with armor 3 lowers health by 7.
-		curHealth -= adj - armorStrength;
+		// Armor reduces a hit, down to 0, and leaves a heal (negative adj) as it is. Example: adj 10
+		// with armor 3 lowers health by 7.
+		adj = adj > 0 ? Mathf.Max(adj - armorStrength, 0) : adj;
+		curHealth -= adj;
 		// Health is capped at 100.
 		if( curHealth > 100){
 			curHealth = 100;
@@ -36,7 +38,7 @@ public class PlayerStats : MonoBehaviour {
 		hpImage.fillAmount = maxHp;
 		hpText.text = curHealth.ToString("F1") + "/100";
 
-		ShowNumbers(adj - armorStrength, "F1", new Color(200, 0, 0), string.Empty );
+		ShowNumbers(adj, "F1", new Color(200, 0, 0), string.Empty );
 	}
 
 	public void AdjustCoin (int adj){

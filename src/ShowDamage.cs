@@ -8,8 +8,11 @@ public class ShowDamage : MonoBehaviour {
 
 	void CustomStart (){
 		rt = GetComponent<RectTransform>();
-		// Positioning happens on the first Update, after the spawner has set hurtObj and offset.
-		rt.position = Camera.main.WorldToScreenPoint( hurtObj.position );
+		// Positioning happens on the first Update, after the spawner has set hurtObj and offset. A
+		// target destroyed by then leaves the number where it was made.
+		if( hurtObj != null ){
+			rt.position = Camera.main.WorldToScreenPoint( hurtObj.position );
+		}
 		rt.position = new Vector2 (rt.position.x, rt.position.y + offset);
 		Destroy(gameObject, 0.2f);
 		justInstantiated = false;

@@ -243,6 +243,10 @@ public class JobTests {
 		Stats.armorStrength = 3;
 		Stats.AdjustHealth(10);
 		Assert.Equal(73, Stats.curHealth);
+		Stats.AdjustHealth(2);
+		Assert.Equal(73, Stats.curHealth);
+		Stats.AdjustHealth(-10);
+		Assert.Equal(83, Stats.curHealth);
 		Stats.AdjustHealth(-50);
 		Assert.Equal(100, Stats.curHealth);
 		Assert.Equal("100.0/100", Text("HpText"));

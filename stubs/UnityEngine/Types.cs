@@ -47,6 +47,7 @@ namespace UnityEngine {
 
 	public static class Mathf {
 		public static float Abs (float f) => Math.Abs(f);
+		public static float Max (float a, float b) => Math.Max(a, b);
 	}
 
 	public static class Time {
