@@ -13,15 +13,14 @@ public class BuyItem : MonoBehaviour {
 	}
 
 	public void Buy (){
-		// Coins are spent whenever stock and funds allow, even when no slot is empty and nothing
-		// gets placed.
+		// Coins are spent only when stock and funds allow and a slot is empty.
 		if( amount > 0 && playerStats.coins >= price ){
-			playerStats.AdjustCoin(-price);
-			amount--;
 			// The item goes into the first empty slot in the order FindGameObjectsWithTag returned
 			// the slots.
 			for( int i = 0; i < slots.Length; i ++ ){
 				if( slots[i].transform.childCount == 0 ){
+					playerStats.AdjustCoin(-price);
+					amount--;
 					GameObject go = Instantiate( itemBeingSold, slots[i].transform.position, Quaternion.identity ) as GameObject;
 					go.transform.SetParent(slots[i].transform);
 					break;

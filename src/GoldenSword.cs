@@ -16,9 +16,13 @@ public class GoldenSword : MonoBehaviour {
 	}
 
 	void DoStuff (){
-		// The flag is set and enemies spawn right after Buy, whatever Buy did. The flag switches
-		// signs to messageTwo.
+		// The flag is set and enemies spawn only when Buy took the sword from stock. The flag
+		// switches signs to messageTwo.
+		int left = bi.amount;
 		bi.Buy();
+		if( bi.amount == left ){
+			return;
+		}
 		GameObject.FindGameObjectWithTag("GameController").GetComponent<GameController>().hasGoldSword = true;
 		Instantiate(enemiesToSpawn, enemiesToSpawn.transform.position, enemiesToSpawn.transform.rotation );
 		Destroy(gameObject);

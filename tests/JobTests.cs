@@ -141,7 +141,13 @@ public class JobTests {
 
 	[Fact]
 	public void GoldenSwordSpawnsSlimesAndChangesSigns (){
-		Begin("at GoldenSword", "E");
+		Begin("at GoldenSword");
+		Stats.coins = 19;
+		More("E");
+		Assert.NotNull(Find("GoldenSword"));
+		Assert.Single(GameObject.FindGameObjectsWithTag("Enemy"));
+		Stats.coins = 30;
+		More("E");
 		Assert.Equal(10, Stats.coins);
 		Assert.Equal("GoldSword(Clone)", Item(0));
 		Assert.Equal(3, GameObject.FindGameObjectsWithTag("Enemy").Length);
@@ -253,7 +259,7 @@ public class JobTests {
 	}
 
 	[Fact]
-	public void BuyRefusesAndSpendsWithoutRoom (){
+	public void BuyRefusesWithoutStockCoinsOrRoom (){
 		Begin("at Merchant", "E", "click BuyArmor", "click BuyArmor");
 		Assert.Equal(20, Stats.coins);
 		Assert.Null(Item(1));
@@ -263,8 +269,8 @@ public class JobTests {
 		Assert.Null(Item(1));
 		Stats.coins = 30;
 		More("click BuyPotion", "click BuyPotion", "click BuyMushroom", "click BuyMushroom");
-		Assert.Equal(10, Stats.coins);
-		Assert.Equal(1, Find("BuyMushroom").GetComponent<BuyItem>().amount);
+		Assert.Equal(15, Stats.coins);
+		Assert.Equal(2, Find("BuyMushroom").GetComponent<BuyItem>().amount);
 		Assert.Equal("ArmorItem(Clone)", Item(0));
 	}
 
