@@ -4,6 +4,7 @@ public class Chest : MonoBehaviour {
 	public GameObject chestInv;
 	public GameObject inv;
 	GameController gm;
+	bool near;
 
 
 
@@ -15,10 +16,23 @@ public class Chest : MonoBehaviour {
 	/// Closing the chest depends on Pause's unpause pass, because inv is shown directly and not
 	/// passed to Pause.
 	/// </summary>
-	void OnTriggerStay2D (Collider2D other){
-		if(other.CompareTag("Player") && Input.GetKeyDown(KeyCode.E)){
+	void Update (){
+		// A physics step may skip a frame, so E is read here. None runs while paused.
+		if( near && Time.timeScale > 0 && Input.GetKeyDown(KeyCode.E) ){
 			gm.Pause(chestInv);
 			inv.SetActive(true);
+		}
+	}
+
+	void OnTriggerStay2D (Collider2D other){
+		if( other.CompareTag("Player") ){
+			near = true;
+		}
+	}
+
+	void OnTriggerExit2D (Collider2D other){
+		if( other.CompareTag("Player") ){
+			near = false;
 		}
 	}
 }

@@ -7,14 +7,28 @@ public class FakeLevelLoader : MonoBehaviour {
 	public Vector2 levelPos;
 	public Sprite changeSprite;
 	Sprite startSprite;
+	Transform near;
 
 	void Start (){
 		startSprite = GetComponent<SpriteRenderer>().sprite;
 	}
 
+	void Update (){
+		// A physics step may skip a frame, so E is read here. None runs while paused.
+		if( near != null && Time.timeScale > 0 && Input.GetKeyDown(KeyCode.E) ){
+			StartCoroutine(Open(near));
+		}
+	}
+
 	void OnTriggerStay2D (Collider2D other){
-		if( other.CompareTag("Player") && Input.GetKeyDown(KeyCode.E)){
-			StartCoroutine(Open(other.transform));
+		if( other.CompareTag("Player") ){
+			near = other.transform;
+		}
+	}
+
+	void OnTriggerExit2D (Collider2D other){
+		if( other.CompareTag("Player") ){
+			near = null;
 		}
 	}
 

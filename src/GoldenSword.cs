@@ -4,14 +4,28 @@ public class GoldenSword : MonoBehaviour {
 
 	BuyItem bi;
 	public GameObject enemiesToSpawn;
+	bool near;
 
 	void Start (){
 		bi = GetComponent<BuyItem>();
 	}
 
-	void OnTriggerStay2D (Collider2D other){
-		if(other.CompareTag("Player")&& Input.GetKeyDown(KeyCode.E)){
+	void Update (){
+		// A physics step may skip a frame, so E is read here. None runs while paused.
+		if( near && Time.timeScale > 0 && Input.GetKeyDown(KeyCode.E) ){
 			DoStuff();
+		}
+	}
+
+	void OnTriggerStay2D (Collider2D other){
+		if( other.CompareTag("Player") ){
+			near = true;
+		}
+	}
+
+	void OnTriggerExit2D (Collider2D other){
+		if( other.CompareTag("Player") ){
+			near = false;
 		}
 	}
 

@@ -3,6 +3,7 @@ using UnityEngine;
 public class Merchant : MonoBehaviour {
 	public GameObject buyOptions;
 	GameController gameController;
+	bool near;
 
 	void Start (){
 		gameController = GameObject.FindGameObjectWithTag("GameController").GetComponent<GameController>();
@@ -11,9 +12,22 @@ public class Merchant : MonoBehaviour {
 	/// <summary>
 	/// The E press toggles the shop through the shared pause flag.
 	/// </summary>
-	void OnTriggerStay2D (Collider2D other){
-		if( other.CompareTag("Player") && Input.GetKeyDown(KeyCode.E)){
+	void Update (){
+		// A physics step may skip a frame, so E is read here. None runs while paused.
+		if( near && Time.timeScale > 0 && Input.GetKeyDown(KeyCode.E) ){
 			gameController.Pause(buyOptions);
+		}
+	}
+
+	void OnTriggerStay2D (Collider2D other){
+		if( other.CompareTag("Player") ){
+			near = true;
+		}
+	}
+
+	void OnTriggerExit2D (Collider2D other){
+		if( other.CompareTag("Player") ){
+			near = false;
 		}
 	}
 }

@@ -5,19 +5,28 @@ public class Sign : MonoBehaviour {
 	public Transform signText;
 	public string[] message, messageTwo;
 	GameController gameController;
+	bool near;
 
 	void Start (){
 		gameController = GameObject.FindGameObjectWithTag("GameController").GetComponent<GameController>();
 	}
 
-	void OnTriggerStay2D (Collider2D other){
-		if( other.CompareTag("Player") && Input.GetKeyDown(KeyCode.E)){
+	void Update (){
+		// A physics step may skip a frame, so E is read here. None runs while paused.
+		if( near && Time.timeScale > 0 && Input.GetKeyDown(KeyCode.E) ){
 			WriteMessage();
+		}
+	}
+
+	void OnTriggerStay2D (Collider2D other){
+		if( other.CompareTag("Player") ){
+			near = true;
 		}
 	}
 
 	void OnTriggerExit2D (Collider2D other){
 		if( other.CompareTag("Player") ){
+			near = false;
 			signText.gameObject.SetActive(false);
 		}
 	}

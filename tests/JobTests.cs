@@ -165,6 +165,10 @@ public class JobTests {
 		Assert.Equal("Welcome to the village.\nThe merchant sells potions.", Text("SignText"));
 		More("at");
 		Assert.Null(Find("SignText"));
+		More("at Sign", "");
+		Engine.keys.Add(KeyCode.E);
+		Engine.Frame(null, null);
+		Assert.NotNull(Find("SignText"));
 	}
 
 	[Fact]
