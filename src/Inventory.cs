@@ -75,7 +75,7 @@ public class Inventory : MonoBehaviour {
 	/// Sword sets damage. Ring, Shield and Helmet change no stats.
 	/// </summary>
 	public void WearableSlot (Transform slot){
-		if( movedChild.CompareTag(slot.tag) && movingItem){
+		if( movingItem && movedChild.CompareTag(slot.tag) ){
 			switch(slot.tag){
 				case "Chest":
 					Item item = movedChild.GetComponent<Item>();

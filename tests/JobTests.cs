@@ -113,6 +113,12 @@ public class JobTests {
 
 	[Fact]
 	public void EquipAndUnequipArmor (){
+		System.IO.TextWriter err = System.Console.Error;
+		System.IO.StringWriter log = new System.IO.StringWriter();
+		System.Console.SetError(log);
+		Begin("I", "click ChestSlot");
+		System.Console.SetError(err);
+		Assert.DoesNotContain("Exception", log.ToString());
 		Begin("at Merchant", "E", "click BuyArmor", "I", "I", "click Slot1", "click ChestSlot");
 		Assert.Equal(3, Stats.armorStrength);
 		Assert.Equal("Armor\n3", Text("ArmorText"));
