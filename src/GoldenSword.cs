@@ -13,7 +13,7 @@ public class GoldenSword : MonoBehaviour {
 	void Update (){
 		// A physics step may skip a frame, so E is read here. None runs while paused.
 		if( near && Time.timeScale > 0 && Input.GetKeyDown(KeyCode.E) ){
-			DoStuff();
+			BuySword();
 		}
 	}
 
@@ -29,7 +29,7 @@ public class GoldenSword : MonoBehaviour {
 		}
 	}
 
-	void DoStuff (){
+	void BuySword (){
 		// The flag is set and enemies spawn only when Buy took the sword from stock. The flag
 		// switches signs to messageTwo.
 		int left = bi.amount;
