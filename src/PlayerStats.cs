@@ -33,9 +33,7 @@ public class PlayerStats : MonoBehaviour {
 			Destroy(gameObject);
 		}
 		// Example: 75 health gives a fill of 0.75.
-		float maxHp = curHealth;
-		maxHp /= 100;
-		hpImage.fillAmount = maxHp;
+		hpImage.fillAmount = curHealth / 100;
 		hpText.text = curHealth.ToString("F1") + "/100";
 
 		ShowNumbers(adj, "F1", new Color(200, 0, 0), string.Empty );
@@ -50,10 +48,10 @@ public class PlayerStats : MonoBehaviour {
 		ShowNumbers(adj, "F0", Color.yellow, "+");
 	}
 
-	void ShowNumbers (float number, string constraints, Color textColor, string extraText){
+	void ShowNumbers (float number, string format, Color textColor, string extraText){
 		GameObject dmg = Instantiate( damageThing, new Vector2(0,10000), damageThing.transform.rotation ) as GameObject;
 		dmg.transform.SetParent(GameObject.Find("Canvas").transform);
-		dmg.GetComponent<Text>().text = extraText + number.ToString(constraints);
+		dmg.GetComponent<Text>().text = extraText + number.ToString(format);
 		dmg.GetComponent<Text>().color = textColor;
 		dmg.GetComponent<ShowDamage>().hurtObj = transform;
 		// An offset of 50 places the number above the player. Enemy numbers use -25.
