@@ -26,7 +26,7 @@ public class EnemyHealth : MonoBehaviour {
 		// contact cannot land every frame.
 		if( !hasBeenHit ){
 			curHealth += damage;
-			float spotOnPlayerSide = player.transform.position.x - transform.position.x;
+			float spotOnPlayerSide = player.position.x - transform.position.x;
 			// Example: player to the right gives +1, so the force is -100 and pushes the slime
 			// left, away from the player.
 			if( spotOnPlayerSide >= 0 ){

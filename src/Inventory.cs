@@ -44,7 +44,7 @@ public class Inventory : MonoBehaviour {
 			// When the target is occupied, its item swaps back into the slot the carried item came
 			// from. The target then becomes lastSlot.
 			if( slot.childCount > 0 ){
-				Transform child = slot.GetChild(0).transform;
+				Transform child = slot.GetChild(0);
 				child.position = lastSlotPos;
 				child.SetParent(lastSlot, true);
 				lastSlot = slot;

@@ -17,7 +17,7 @@ public class Item : MonoBehaviour {
 
 	public void Equip(Image invImage, Animator globalAnim){
 		print ("Equiping");
-		globalAnim.GetComponent<Animator>().runtimeAnimatorController = localAnimCtrl;
+		globalAnim.runtimeAnimatorController = localAnimCtrl;
 		invImage.sprite = itemSprite;
 	}
 }
